@@ -1,0 +1,10 @@
+// Stand-in for the DevExpress WinForms controls (not served by any registry), built on System.Windows.Forms.
+namespace DevExpress.Utils
+{
+    public class FormatInfo
+    {
+        public FormatType FormatType { get; set; }
+
+        public string FormatString { get; set; }
+    }
+}

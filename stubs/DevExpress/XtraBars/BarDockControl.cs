@@ -1,0 +1,11 @@
+// Stand-in for the DevExpress WinForms controls (not served by any registry), built on System.Windows.Forms.
+using System.Windows.Forms;
+
+namespace DevExpress.XtraBars
+{
+    /// <summary>The strip along one side of the form that holds the bars docked there.</summary>
+    public class BarDockControl : Control
+    {
+        public BarManager Manager { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+// Stand-in for the DevExpress WinForms controls (not served by any registry), built on System.Windows.Forms.
+using System;
+
+namespace DevExpress.XtraBars
+{
+    public class BarManagerCategory
+    {
+        public BarManagerCategory(string name, Guid guid)
+        {
+            Name = name;
+            Guid = guid;
+        }
+
+        public string Name { get; }
+
+        public Guid Guid { get; }
+    }
+}

@@ -1,0 +1,39 @@
+// Stand-in for the DevExpress WinForms controls (not served by any registry), built on System.Windows.Forms.
+namespace DevExpress.XtraBars
+{
+    public enum BarLinkUserDefines
+    {
+        None,
+        PaintStyle
+    }
+
+    public enum BarItemPaintStyle
+    {
+        Standard,
+        Caption,
+        CaptionGlyph
+    }
+
+    public enum BarItemVisibility
+    {
+        Always,
+        Never
+    }
+
+    public enum BarButtonStyle
+    {
+        Default,
+        Check,
+        DropDown
+    }
+
+    public enum BarCanDockStyle
+    {
+        Top
+    }
+
+    public enum BarDockStyle
+    {
+        Top
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for the DevExpress WinForms controls (not served by any registry), built on System.Windows.Forms.
+using System;
+
+namespace DevExpress.XtraBars
+{
+    public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
+
+    public class ItemClickEventArgs : EventArgs
+    {
+        public ItemClickEventArgs(BarItem item)
+        {
+            Item = item;
+        }
+
+        public BarItem Item { get; }
+    }
+}

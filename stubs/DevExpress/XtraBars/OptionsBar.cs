@@ -1,0 +1,10 @@
+// Stand-in for the DevExpress WinForms controls (not served by any registry), built on System.Windows.Forms.
+namespace DevExpress.XtraBars
+{
+    public class OptionsBar
+    {
+        public bool AllowQuickCustomization { get; set; }
+
+        public bool UseWholeRow { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for the DevExpress WinForms controls (not served by any registry), built on System.Windows.Forms.
+namespace DevExpress.XtraEditors.Controls
+{
+    public enum BorderStyles
+    {
+        Default,
+        NoBorder
+    }
+
+    public enum PictureSizeMode
+    {
+        Clip,
+        Stretch,
+        Zoom
+    }
+}

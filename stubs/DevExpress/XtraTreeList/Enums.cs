@@ -1,0 +1,16 @@
+// Stand-in for the DevExpress WinForms controls (not served by any registry), built on System.Windows.Forms.
+namespace DevExpress.XtraTreeList
+{
+    public enum ShowButtonModeEnum
+    {
+        Default,
+        ShowOnlyInEditor
+    }
+
+    public enum DrawFocusRectStyle
+    {
+        None,
+        RowFocus,
+        CellFocus
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for the DevExpress WinForms controls (not served by any registry), built on System.Windows.Forms.
+using System.Windows.Forms;
+
+namespace DevExpress.XtraTreeList
+{
+    /// <summary>Paints a column header's background and border.</summary>
+    public class HeaderPainter
+    {
+        public void DrawObject(DataGridViewCellPaintingEventArgs args)
+        {
+            args.PaintBackground(args.ClipBounds, false);
+        }
+    }
+}

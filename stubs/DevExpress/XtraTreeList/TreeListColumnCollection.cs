@@ -1,0 +1,10 @@
+// Stand-in for the DevExpress WinForms controls (not served by any registry), built on System.Windows.Forms.
+using System.Collections.Generic;
+
+namespace DevExpress.XtraTreeList
+{
+    public class TreeListColumnCollection : List<TreeListColumn>
+    {
+        public TreeListColumn this[string fieldName] => Find(c => c.FieldName == fieldName);
+    }
+}

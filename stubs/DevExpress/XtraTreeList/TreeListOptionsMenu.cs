@@ -1,0 +1,11 @@
+// Stand-in for the DevExpress WinForms controls (not served by any registry), built on System.Windows.Forms.
+namespace DevExpress.XtraTreeList
+{
+    /// <summary>Settings stored as set.</summary>
+    public class TreeListOptionsMenu
+    {
+        public bool EnableColumnMenu { get; set; }
+
+        public bool EnableFooterMenu { get; set; }
+    }
+}
