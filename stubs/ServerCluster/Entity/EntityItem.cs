@@ -1,0 +1,29 @@
+// Replaces the PELDEBEX server (not to be had): object model of the in-memory server, written from its callers.
+using System;
+using PELDEBEX.ServerCluster.Object;
+
+namespace PELDEBEX.ServerCluster.Entity
+{
+    [Serializable]
+    public class EntityItem : IEntityItem
+    {
+        public EntityItem(EntityType entityType, Guid id, string name, Guid systemId)
+        {
+            Entity = new Object.Entity(entityType, id);
+            Name = name;
+            SystemId = systemId;
+        }
+
+        public Object.Entity Entity { get; }
+
+        public EntityType EntityType => Entity.EntityType;
+
+        public Guid Id => Entity.Id;
+
+        public string Name { get; }
+
+        public bool IfSystem => SystemId != Guid.Empty;
+
+        public Guid SystemId { get; }
+    }
+}

@@ -1,0 +1,8 @@
+// Replaces the PELDEBEX server (not to be had): object model of the in-memory server, written from its callers.
+namespace PELDEBEX.ServerCluster.License
+{
+    public enum ClientFeatureType
+    {
+        CalendarCommenting
+    }
+}
