@@ -14,7 +14,7 @@ namespace PELDEBEX.Client.Access.Proxy
         /// <summary>Raised while a calendar's file is transferred.</summary>
         event EventHandler<FileTransferEventArgs> OnProgress;
 
-        IList<Calendar> ReadAll(Entity entity, Entity parentEntity, EntityLevel level, DateTime start, DateTime end);
+        IList<ServerCluster.Calendar.Calendar> ReadAll(Entity entity, Entity parentEntity, EntityLevel level, DateTime start, DateTime end);
 
         CalendarLong Read(Guid id, bool withFile);
 

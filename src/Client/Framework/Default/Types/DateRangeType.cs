@@ -1,0 +1,11 @@
+namespace PELDEBEX.Client.Framework.Default.Types
+{
+    public enum DateRangeType
+    {
+        All,
+        Today,
+        ThisWeek,
+        ThisMonth,
+        Custom
+    }
+}
