@@ -76,7 +76,7 @@ namespace PELDEBEX.Client.Calendar.ListPanel
 
         public CtrlCalendarList()
         {
-            _server = ServerProvider.Server;
+            _server = Access.Proxy.ServerProvider.Server;
             _timePreviousUpdate = DateTime.UtcNow;
 
             InitializeComponent();
@@ -486,7 +486,7 @@ namespace PELDEBEX.Client.Calendar.ListPanel
             {
                 TreeList.LoadData(this);
                 ChangeLanguage();
-                _worker = new QueryWorker(TreeList);
+                _worker = new QueryWorker(TreeList, _server.CalendarDB);
                 _worker.WorkerException += QueryWorkerException;
                 _worker.WorkerCompleted += QueryWorkerCompleted;
                 _loadData = true;
@@ -510,7 +510,7 @@ namespace PELDEBEX.Client.Calendar.ListPanel
             {
                 TreeList.LoadData(this);
                 ChangeLanguage();
-                _worker = new QueryWorker(TreeList);
+                _worker = new QueryWorker(TreeList, _server.CalendarDB);
                 _worker.WorkerException += QueryWorkerException;
                 _worker.WorkerCompleted += QueryWorkerCompleted;
                 _loadData = true;
@@ -959,7 +959,7 @@ namespace PELDEBEX.Client.Calendar.ListPanel
         {
             IList<NewCalendarEventArgs> li = TreeList.SelectionArgs;
 
-            MoveDragObjectWorker worker = new MoveDragObjectWorker(TreeList, _msgInfo.Entities[0].Entity);
+            MoveDragObjectWorker worker = new MoveDragObjectWorker(TreeList, _server.CalendarDB, _msgInfo.Entities[0].Entity);
             try
             {
                 worker.Run(li, true, true, Global.Global.FrmMain);
@@ -978,7 +978,7 @@ namespace PELDEBEX.Client.Calendar.ListPanel
         {
             IList<NewCalendarEventArgs> al = TreeList.SelectionArgs;
 
-            CopyWorker worker = new CopyWorker(TreeList, _msgInfo.Entities[0].Entity);
+            CopyWorker worker = new CopyWorker(TreeList, _server.CalendarDB, _msgInfo.Entities[0].Entity);
             try
             {
                 worker.Run(al, true, true, Global.Global.FrmMain);
@@ -1077,7 +1077,7 @@ namespace PELDEBEX.Client.Calendar.ListPanel
             else
             {
                 Actions.PerformAction(ModuleName.ModuleNameCalendar, ActionAppoitment.PerformAppoitmentBatch, this, new AssociateEventArgs(DragDropAction.Move,
-                    il, _msgInfo.Entities[0].EntityType, _msgInfo.Entities[0], _msgInfo.ParentEntity.EntityType, _msgInfo.ParentEntity));
+                    il, _msgInfo.Entities[0].EntityType, _msgInfo.Entities[0], _msgInfo.ParentEntity?.EntityType, _msgInfo.ParentEntity));
             }
         }
 
@@ -1285,7 +1285,7 @@ namespace PELDEBEX.Client.Calendar.ListPanel
         private void ChangeReadState()
         {
             IList<NewCalendarEventArgs> al = TreeList.SelectionArgs;
-            CommentWorker worker = new CommentWorker(TreeList);
+            CommentWorker worker = new CommentWorker(TreeList, _server.CalendarDB);
             try
             {
                 worker.Run(al, true, true, Global.Global.FrmMain);

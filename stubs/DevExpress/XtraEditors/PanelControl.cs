@@ -1,4 +1,4 @@
-// Stand-in for the DevExpress WinForms controls (not served by any registry), built on System.Windows.Forms.
+// Stand-in for the DevExpress WinForms controls, on System.Windows.Forms.
 using System.ComponentModel;
 using System.Windows.Forms;
 

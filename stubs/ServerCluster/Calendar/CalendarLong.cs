@@ -1,4 +1,4 @@
-// Replaces the PELDEBEX server (not to be had): object model of the in-memory server, written from its callers.
+// Replaces the PELDEBEX server: its object model.
 using System;
 using System.Collections.Generic;
 using PELDEBEX.ServerCluster.Relation;

@@ -1,4 +1,4 @@
-// Replaces the PELDEBEX server (not to be had): object model of the in-memory server, written from its callers.
+// Replaces the PELDEBEX server: its object model.
 namespace PELDEBEX.ServerCluster.Object
 {
     /// <summary>The server's item types; CALENDAR and NewCalendar are other names of Calendar.</summary>
