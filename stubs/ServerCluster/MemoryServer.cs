@@ -112,8 +112,6 @@ namespace PELDEBEX.ServerCluster
             return server;
         }
 
-        #region IClientImpl
-
         public IList<IEntityItem> ListEntities()
         {
             lock (m_lock)
@@ -174,9 +172,6 @@ namespace PELDEBEX.ServerCluster
             }
         }
 
-        #endregion
-
-        #region ICalendarDB
 
         /// <summary>
         /// The calendars linked to the entity (at ProjectCalendar level, for a contact, also those linked to its
@@ -280,8 +275,6 @@ namespace PELDEBEX.ServerCluster
             }
         }
 
-        #endregion
-
         public IList<CalendarCategory> ReadAll()
         {
             lock (m_lock)
@@ -289,8 +282,6 @@ namespace PELDEBEX.ServerCluster
                 return m_categories.ToList();
             }
         }
-
-        #region IItemRelationDB, IRelationDB
 
         public IList<ItemRelation> ListAll(ItemType itemType, Guid itemId)
         {
@@ -332,8 +323,6 @@ namespace PELDEBEX.ServerCluster
                                            r.RightType == itemType && itemIds.Contains(r.RightId));
             }
         }
-
-        #endregion
 
         private IList<ItemRelation> Relations(Func<ItemRelation, bool> match)
         {

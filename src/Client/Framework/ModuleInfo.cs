@@ -10,29 +10,19 @@ namespace PELDEBEX.Client.Framework
     {
         private IModule m_primaryModule;
 
-        public ModuleInfo(Type type, bool allowMultipleInstances)
+        public ModuleInfo(Type type)
         {
             Type = type;
-            AllowMultipleInstances = allowMultipleInstances;
         }
 
         public Type Type { get; }
 
-        public bool AllowMultipleInstances { get; }
-
         /// <summary>The instance that Actions.PerformAction reaches; created on first use.</summary>
         public IModule PrimaryModule => m_primaryModule ?? (m_primaryModule = (IModule) Activator.CreateInstance(Type));
 
-        /// <summary>
-        /// A new instance of the module (the primary one when only one is allowed); with ifPrimary it becomes
-        /// the PrimaryModule. The owner is the control that uses it.
-        /// </summary>
+        /// <summary>A new instance of the module for the owner; with ifPrimary it becomes the PrimaryModule.</summary>
         public IModule CreateModule(Control owner, bool ifPrimary = false)
         {
-            if (!AllowMultipleInstances)
-            {
-                return PrimaryModule;
-            }
             IModule module = (IModule) Activator.CreateInstance(Type);
             if (ifPrimary)
             {

@@ -19,7 +19,7 @@ namespace PELDEBEX.Client.Framework
             {
                 foreach (ModuleAttribute attribute in type.GetCustomAttributes<ModuleAttribute>())
                 {
-                    m_modules[attribute.Name] = new ModuleInfo(type, attribute.AllowMultipleInstances);
+                    m_modules[attribute.Name] = new ModuleInfo(type);
                 }
             }
         }

@@ -16,8 +16,8 @@ namespace PELDEBEX.Client.Main
 {
     /// <summary>
     /// The main form: the entities in a tree on the left (under each project its associated entities), the
-    /// calendar list of the selected one on the right, and a Language menu. Calendars dragged onto a node
-    /// move there.
+    /// calendar list of the selected one (at first the first) on the right, and a Language menu. Calendars
+    /// dragged onto a node move there.
     /// </summary>
     public class FrmMain : Form
     {
@@ -67,6 +67,7 @@ namespace PELDEBEX.Client.Main
                 ? DragDropEffects.Move
                 : DragDropEffects.None;
             _tree.DragDrop += (o, e) => DropOn(NodeAt(e), e.Data.GetData(typeof(DragItem<NewCalendarEventArgs>)));
+            _tree.SelectedNode = _tree.Nodes.Count > 0 ? _tree.Nodes[0] : null;
         }
 
         /// <summary>The calendar list, the primary instance of its module.</summary>

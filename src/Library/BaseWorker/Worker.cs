@@ -10,9 +10,8 @@ using PELDEBEX.ServerCluster.Object;
 namespace PELDEBEX.Library.BaseWorker
 {
     /// <summary>
-    /// The common base of the workers: _Run does the work, _RunAfter then updates the list on its thread.
-    /// ifRaiseProgress asks for WorkerProgress; ifShowProgress and the owner ask for a progress display,
-    /// which this client does not have.
+    /// The workers' base: _Run does the work, _RunAfter then updates the list on its thread. ifShowProgress
+    /// asks for a progress display, which this client does not have.
     /// </summary>
     public abstract class Worker<TParam, T> where T : ItemEventArgs
     {

@@ -44,9 +44,7 @@ namespace DevExpress.XtraTreeList
             m_grid.CurrentCellChanged += (o, e) => OnFocusChange();
             m_grid.CellPainting += Grid_CellPainting;
             m_grid.CellFormatting += Grid_CellFormatting;
-            m_grid.ColumnHeaderMouseClick += Grid_ColumnHeaderMouseClick;
             m_grid.KeyDown += (o, e) => OnKeyDown(e);
-            m_grid.KeyUp += (o, e) => OnKeyUp(e);
             m_grid.MouseDown += (o, e) => OnMouseDown(e);
             m_grid.MouseMove += (o, e) => OnMouseMove(e);
             m_grid.MouseUp += (o, e) => OnMouseUp(e);
@@ -213,21 +211,6 @@ namespace DevExpress.XtraTreeList
                 e.Value = value.ToString(column.Format.FormatString);
                 e.FormattingApplied = true;
             }
-        }
-
-        private void Grid_ColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
-        {
-            TreeListColumn column = ColumnAt(e.ColumnIndex);
-            if (e.Button != MouseButtons.Left || column == null || !column.OptionsColumn.AllowSort)
-            {
-                return;
-            }
-            SortOrder order = column.SortOrder == SortOrder.Ascending ? SortOrder.Descending : SortOrder.Ascending;
-            foreach (TreeListColumn other in Columns)
-            {
-                other.SortOrder = SortOrder.None;
-            }
-            column.SortOrder = order;
         }
 
         /// <summary>The grid, with Enter raised as a key event instead of moving to the next row.</summary>

@@ -44,7 +44,7 @@ namespace DevExpress.XtraTreeList
 
         public RepositoryItemPictureEdit ColumnEdit { get; set; }
 
-        public TreeListOptionsColumn OptionsColumn { get; } = new TreeListOptionsColumn { AllowSort = true };
+        public TreeListOptionsColumn OptionsColumn { get; } = new TreeListOptionsColumn();
 
         public SortOrder SortOrder
         {
