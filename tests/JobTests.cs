@@ -241,6 +241,8 @@ namespace PELDEBEX.Client.Tests
                 Pump(50);
                 Assert.Equal("Öffnen", Bar(list, "BarOpen").Caption);
                 Assert.Equal("Betreff", list.TreeList.Columns[ItemListCalendar.ColumnSubject].Caption);
+                Assert.Equal(new[] { "Alle", "Heute", "Diese Woche", "Dieser Monat" }, ((Control) Get<IModule>(list,
+                    "_calendarModule")).Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).Select(c => c.Text));
             });
         }
     }

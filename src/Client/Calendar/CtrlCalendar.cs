@@ -34,6 +34,13 @@ namespace PELDEBEX.Client.Calendar
                 ToUtc = e.End.Date.AddDays(1).AddTicks(-1).ToUniversalTime()
             });
             RegisterHandlers();
+            LanguageService.LanguageChanged += (o, l) =>
+            {
+                foreach (Control link in _ranges.Controls)
+                {
+                    link.Text = LanguageService.GetString(link.Tag.ToString());
+                }
+            };
         }
 
         public override void RegisterHandlers()
@@ -47,7 +54,7 @@ namespace PELDEBEX.Client.Calendar
             _ranges.Controls.Clear();
             foreach (DateRangeType type in new[] { DateRangeType.All, DateRangeType.Today, DateRangeType.ThisWeek, DateRangeType.ThisMonth })
             {
-                LinkLabel link = new LinkLabel { Text = LanguageService.GetString(type.ToString()), AutoSize = true };
+                LinkLabel link = new LinkLabel { Text = LanguageService.GetString(type.ToString()), AutoSize = true, Tag = type };
                 link.Click += (o, t) => Choose(new DateRange { Type = type });
                 _ranges.Controls.Add(link);
             }

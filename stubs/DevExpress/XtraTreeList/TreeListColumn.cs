@@ -25,7 +25,11 @@ namespace DevExpress.XtraTreeList
         public string Caption
         {
             get => GridColumn.HeaderText;
-            set => GridColumn.HeaderText = value;
+            set
+            {
+                GridColumn.HeaderText = value;
+                GridColumn.DataGridView?.Invalidate();
+            }
         }
 
         public int Width
