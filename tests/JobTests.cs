@@ -12,7 +12,6 @@ using PELDEBEX.Client.Framework.DragDrop;
 using PELDEBEX.Client.Framework.Main.BusinessPanel.EventArgs;
 using PELDEBEX.Client.Framework.Synchronization.EventArgs;
 using PELDEBEX.Client.Language;
-using PELDEBEX.ServerCluster.Entity;
 using PELDEBEX.ServerCluster.Object;
 using PELDEBEX.ServerCluster.Relation;
 using Xunit;

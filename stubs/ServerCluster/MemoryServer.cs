@@ -70,7 +70,7 @@ namespace PELDEBEX.ServerCluster
                 {
                     server.m_projects[item.Id] = new Project
                     {
-                        Id = item.Id, ShareItems = (bool?) e.Attribute("shareItems") ?? false
+                        ShareItems = (bool?) e.Attribute("shareItems") ?? false
                     };
                 }
             }

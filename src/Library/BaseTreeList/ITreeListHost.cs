@@ -20,7 +20,5 @@ namespace PELDEBEX.Library.BaseTreeList
         void CustomizeColumns();
 
         bool IsArgsVisible(T args);
-
-        bool IsFilteringAllowed();
     }
 }

@@ -4,7 +4,6 @@ namespace DevExpress.Utils
     public enum FormatType
     {
         None,
-        Numeric,
         DateTime
     }
 }

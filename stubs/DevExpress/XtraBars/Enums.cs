@@ -3,14 +3,12 @@ namespace DevExpress.XtraBars
 {
     public enum BarLinkUserDefines
     {
-        None,
         PaintStyle
     }
 
     public enum BarItemPaintStyle
     {
         Standard,
-        Caption,
         CaptionGlyph
     }
 

@@ -3,14 +3,11 @@ namespace DevExpress.XtraTreeList
 {
     public enum ShowButtonModeEnum
     {
-        Default,
         ShowOnlyInEditor
     }
 
     public enum DrawFocusRectStyle
     {
-        None,
-        RowFocus,
-        CellFocus
+        None
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for the DevExpress WinForms controls, on System.Windows.Forms.
 using System;
-using DevExpress.XtraTreeList.Nodes;
 
 namespace DevExpress.XtraTreeList
 {
@@ -8,14 +7,5 @@ namespace DevExpress.XtraTreeList
 
     public class FocusedNodeChangedEventArgs : EventArgs
     {
-        public FocusedNodeChangedEventArgs(TreeListNode oldNode, TreeListNode node)
-        {
-            OldNode = oldNode;
-            Node = node;
-        }
-
-        public TreeListNode OldNode { get; }
-
-        public TreeListNode Node { get; }
     }
 }

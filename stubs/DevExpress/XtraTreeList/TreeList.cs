@@ -182,9 +182,8 @@ namespace DevExpress.XtraTreeList
             {
                 return;
             }
-            TreeListNode old = m_focusedNode;
             m_focusedNode = node;
-            FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(old, node));
+            FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs());
         }
 
         private TreeListColumn ColumnAt(int index)

@@ -1,13 +1,9 @@
 // Replaces the PELDEBEX server: its object model.
-using System;
-
 namespace PELDEBEX.ServerCluster.Entity
 {
     /// <summary>A project; ShareItems tells whether its members' items are shared with it.</summary>
     public class Project
     {
-        public Guid Id { get; set; }
-
         public bool ShareItems { get; set; }
     }
 }

@@ -35,7 +35,6 @@ namespace PELDEBEX.ServerCluster.Object
     public enum ConnectionStatus
     {
         Disconnected,
-        Connected,
         Authenticated
     }
 }

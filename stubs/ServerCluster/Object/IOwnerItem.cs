@@ -6,8 +6,6 @@ namespace PELDEBEX.ServerCluster.Object
     /// <summary>An item of some type owned by a user: what permissions are asked for.</summary>
     public interface IOwnerItem
     {
-        ItemType ItemType { get; }
-
         Guid OwnerId { get; }
     }
 }

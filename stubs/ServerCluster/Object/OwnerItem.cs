@@ -7,11 +7,8 @@ namespace PELDEBEX.ServerCluster.Object
     {
         public OwnerItem(ItemType itemType, Guid ownerId)
         {
-            ItemType = itemType;
             OwnerId = ownerId;
         }
-
-        public ItemType ItemType { get; }
 
         public Guid OwnerId { get; }
     }

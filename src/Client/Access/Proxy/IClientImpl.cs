@@ -20,8 +20,6 @@ namespace PELDEBEX.Client.Access.Proxy
 
         IRelationDB RelationDB { get; }
 
-        Guid LoginUserId { get; }
-
         IList<IEntityItem> ListEntities();
 
         IEntityItem GetEntityItem(Entity entity);

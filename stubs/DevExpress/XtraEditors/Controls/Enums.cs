@@ -3,14 +3,11 @@ namespace DevExpress.XtraEditors.Controls
 {
     public enum BorderStyles
     {
-        Default,
         NoBorder
     }
 
     public enum PictureSizeMode
     {
-        Clip,
-        Stretch,
-        Zoom
+        Clip
     }
 }

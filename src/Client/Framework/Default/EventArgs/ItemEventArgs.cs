@@ -30,8 +30,6 @@ namespace PELDEBEX.Client.Framework.Default.EventArgs
 
         public ItemDirection ItemDirection { get; set; }
 
-        public abstract ItemType ItemType { get; }
-
         public abstract Guid OwnerId { get; }
     }
 }

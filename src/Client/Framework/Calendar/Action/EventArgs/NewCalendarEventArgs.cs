@@ -1,6 +1,5 @@
 using System;
 using PELDEBEX.Client.Framework.Default.EventArgs;
-using PELDEBEX.ServerCluster.Object;
 
 namespace PELDEBEX.Client.Framework.Calendar.Action.EventArgs
 {
@@ -32,8 +31,6 @@ namespace PELDEBEX.Client.Framework.Calendar.Action.EventArgs
                 ItemId = value.Id;
             }
         }
-
-        public override ItemType ItemType => ItemType.Calendar;
 
         public override Guid OwnerId => m_calendar.OwnerId;
     }
