@@ -145,16 +145,16 @@ namespace PELDEBEX.Client.Tests
         }
 
         [Fact]
-        public void ANewDownloadCancelsTheOneUnderWay()
+        public void ANewDownloadCancelsTheOneUnderWayAndEachCompletesOnTheListsThread()
         {
             Run((form, list) =>
             {
                 Select(form, "Contact");
                 NewCalendarEventArgs[] meeting = { Pick(list, "Meeting") };
                 PreviewWorker worker = new PreviewWorker(list.TreeList);
-                List<bool> completed = new List<bool>();
+                List<(bool, bool)> completed = new List<(bool, bool)>();
                 int chunks = 0;
-                worker.WorkerCompleted += (o, ok, ret) => completed.Add(ok);
+                worker.WorkerCompleted += (o, ok, ret) => completed.Add((ok, list.InvokeRequired));
                 worker.WorkerProgress += (o, done, total, file) => chunks++;
                 worker.BeginRun(meeting, true, false, null);
                 while (chunks == 0)
@@ -163,7 +163,7 @@ namespace PELDEBEX.Client.Tests
                 }
                 worker.BeginRun(meeting, false, false, null);
                 Pump(() => completed.Count == 2);
-                Assert.Equal(new[] { false, true }, completed);
+                Assert.Equal(new[] { (false, false), (true, false) }, completed);
             });
         }
 

@@ -58,10 +58,10 @@ namespace PELDEBEX.Library.BaseWorker
                     {
                         OnListThread(() => WorkerException?.Invoke(this, ex));
                     }
-                    WorkerCompleted?.Invoke(this, false, null);
+                    OnListThread(() => WorkerCompleted?.Invoke(this, false, null));
                     return;
                 }
-                WorkerCompleted?.Invoke(this, true, ret);
+                OnListThread(() => WorkerCompleted?.Invoke(this, true, ret));
             });
         }
 
