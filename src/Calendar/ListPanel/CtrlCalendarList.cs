@@ -1238,6 +1238,7 @@ namespace PELDEBEX.Client.Calendar.ListPanel
             {
                 PELDEBEX.Client.DragDrop.Facade.DoDropAction(this, null,
                     DragDropAction.Move);
+                return;
             }
 
             PELDEBEX.Client.DragDrop.Facade.DoDropAction(this, null);
