@@ -221,12 +221,18 @@ namespace PELDEBEX.Client.Tests
                 Assert.Equal(commented.CommentId, list.TreeList.FindArgs(meeting.UID).CommentId);
 
                 list.TreeList.ResetAll();
-                hub.RaiseSupportedEvent(ModuleEvent.SyncItems, this, new SyncEventArgs(new ItemSyncRecord
+                SyncEventArgs sync = new SyncEventArgs(new ItemSyncRecord
                 {
                     ItemType = ItemType.Calendar, ItemRelations = Server.ItemRelationDB.ListAll(ItemType.Calendar, callId)
-                }));
+                });
+                hub.RaiseSupportedEvent(ModuleEvent.SyncItems, this, sync);
                 Idle(form);
                 Assert.Equal(5, Rows(list).Count);
+
+                object query = Get<object>(list, "_queryCalendarParam");
+                list.Dispose();
+                hub.RaiseSupportedEvent(ModuleEvent.SyncItems, this, sync);
+                Assert.Same(query, Get<object>(list, "_queryCalendarParam"));
             });
         }
 
@@ -242,6 +248,9 @@ namespace PELDEBEX.Client.Tests
                 Assert.Equal("Betreff", list.TreeList.Columns[ItemListCalendar.ColumnSubject].Caption);
                 Assert.Equal(new[] { "Alle", "Heute", "Diese Woche", "Dieser Monat" }, ((Control) Get<IModule>(list,
                     "_calendarModule")).Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).Select(c => c.Text));
+                list.Dispose();
+                LanguageService.Language = "en";
+                Assert.Equal("Öffnen", Bar(list, "BarOpen").Caption);
             });
         }
     }

@@ -1452,6 +1452,8 @@ namespace PELDEBEX.Client.Calendar.ListPanel
             Framework.ModuleInfoCollection.DefaultModule.RemoveSupportedEvent(CalendarEvent.EventCalendarUpdate, OnUpdateCalendar);
             Framework.ModuleInfoCollection.DefaultModule.RemoveSupportedEvent(CalendarEvent.EventCalendarRemove, OnRemoveCalendar);
             Framework.ModuleInfoCollection.DefaultModule.RemoveSupportedEvent(ModuleEvent.ItemUpdated, OnItemsUpdated);
+            Framework.ModuleInfoCollection.DefaultModule.RemoveSupportedEvent(ModuleEvent.SyncItems, OnCalendarSync);
+            LanguageService.LanguageChanged -= Language_Changed;
         }
 
         private void InitializeComponent()
