@@ -52,7 +52,7 @@ namespace PELDEBEX.Client.Calendar.ListPanel
 		{
 			foreach (NewCalendarEventArgs ea in param)
 			{
-				Actions.PerformAction(ModuleName.NOTE_MODULE_NAME, ActionName.VIEW_NOTE, this,
+				Actions.PerformAction(ModuleName.ModuleNameCalendarPreview, ActionName.VIEW_APPOINTMENT, this,
 					new ViewAppointmentArgs(ea.Calendar, ea.BinaryFilePath));
 			}
 			return base._RunAfter(param);

@@ -5,7 +5,6 @@ namespace PELDEBEX.Client.Framework
     {
         public const string ModuleNameCalendar = "PELDEBEX.Client.Calendar.CtrlCalendar";
         public const string ModuleNameCalendarPreview = "PELDEBEX.Client.Calendar.Item.CtrlCalendarPreview";
-        public const string NOTE_MODULE_NAME = "PELDEBEX.Client.Note";
         public const string TODOLIST_MODULE_NAME = "PELDEBEX.Client.Workspace";
     }
 
@@ -16,10 +15,10 @@ namespace PELDEBEX.Client.Framework
         public const string WORKSPACE_CALENDAR_DELETED = "workspace/calendar-deleted";
     }
 
-    /// <summary>Actions of the note module.</summary>
+    /// <summary>Actions of the calendar preview.</summary>
     public static class ActionName
     {
-        public const string VIEW_NOTE = "note/view";
+        public const string VIEW_APPOINTMENT = "appointment/view";
     }
 
     /// <summary>Events raised on the default module.</summary>

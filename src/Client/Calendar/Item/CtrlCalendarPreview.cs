@@ -10,10 +10,9 @@ using PELDEBEX.Client.Framework.Calendar.Editor.EventArgs;
 namespace PELDEBEX.Client.Calendar.Item
 {
     /// <summary>
-    /// Shows a calendar's subject, times, location and body. As the note module it opens calendars in a window.
+    /// Shows a calendar's subject, times, location and body, and opens calendars in a window.
     /// </summary>
     [Module(ModuleName.ModuleNameCalendarPreview, AllowMultipleInstances = true)]
-    [Module(ModuleName.NOTE_MODULE_NAME)]
     public class CtrlCalendarPreview : BaseUserControl
     {
         private readonly Label _header = new Label { Dock = DockStyle.Top, Height = 48 };
@@ -31,10 +30,10 @@ namespace PELDEBEX.Client.Calendar.Item
             AddSupportedAction("preview/load", (a, d, e) => Show(((NewCalendarEventArgs) e).Calendar,
                 ((NewCalendarEventArgs) e).BinaryFilePath), false);
             AddSupportedAction("preview/unload", (a, d, e) => Show(null, null), false);
-            AddSupportedAction(ActionName.VIEW_NOTE, OnViewNote, false);
+            AddSupportedAction(ActionName.VIEW_APPOINTMENT, OnViewAppointment, false);
         }
 
-        private System.EventArgs OnViewNote(string action, object data, System.EventArgs e)
+        private System.EventArgs OnViewAppointment(string action, object data, System.EventArgs e)
         {
             ViewAppointmentArgs args = (ViewAppointmentArgs) e;
             CtrlCalendarPreview view = new CtrlCalendarPreview { Dock = DockStyle.Fill };
