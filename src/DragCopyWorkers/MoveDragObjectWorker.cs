@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using PELDEBEX.Client.Framework.DragDrop;
 using PELDEBEX.Client.Framework.Calendar.Action.EventArgs;
-using PELDEBEX.Client.Framework.Calendar.Action.EventArgs;
 using PELDEBEX.Client.Access.Proxy;
 using PELDEBEX.Client.Calendar.ListPanel;
 using PELDEBEX.Library.BaseTreeList;

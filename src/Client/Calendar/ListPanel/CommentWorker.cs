@@ -9,7 +9,6 @@ using PELDEBEX.Client.Language;
 using PELDEBEX.Client.Framework.DragDrop;
 using System.Windows.Forms;
 using PELDEBEX.ServerCluster.Common;
-using PELDEBEX.Client.Framework.Calendar.Action.EventArgs;
 
 namespace PELDEBEX.Client.Calendar.ListPanel {
     /// <summary>

@@ -11,7 +11,6 @@ using PELDEBEX.Client.Framework.DragDrop;
 using System.Windows.Forms;
 using PELDEBEX.ServerCluster.Common;
 using PELDEBEX.Library.BaseWorker;
-using PELDEBEX.Client.Framework.Calendar.Action.EventArgs;
 
 namespace PELDEBEX.Client.Calendar.ListPanel {
     /// <summary>

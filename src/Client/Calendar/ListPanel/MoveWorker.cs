@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using PELDEBEX.Client.Framework.DragDrop;
 using PELDEBEX.Client.Framework.Calendar.Action.EventArgs;
-using PELDEBEX.Client.Framework.Calendar.Action.EventArgs;
 using PELDEBEX.Library.BaseTreeList;
 using PELDEBEX.ServerCluster.Object;
 using PELDEBEX.ServerCluster.Relation;

@@ -5,7 +5,6 @@ using PELDEBEX.ServerCluster.Object;
 using PELDEBEX.ServerCluster.Common;
 using PELDEBEX.Client.Framework.Calendar.Action.EventArgs;
 using PELDEBEX.Client.Access.Proxy;
-using PELDEBEX.Client.Framework.Calendar.Action.EventArgs;
 
 namespace PELDEBEX.Client.Calendar.ListPanel {
     /// <summary>
