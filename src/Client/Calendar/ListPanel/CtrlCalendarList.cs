@@ -631,7 +631,7 @@ namespace PELDEBEX.Client.Calendar.ListPanel
 
         private EventArgs OnDateChangeCalendar(string action, object data, EventArgs e)
         {
-            if (data != (object) _calendarModule)
+            if (data != _calendarModule)
             {
                 return null;
             }
@@ -727,8 +727,7 @@ namespace PELDEBEX.Client.Calendar.ListPanel
             }
 
             UpdateCalendarArgs args = (UpdateCalendarArgs) e;
-            NewCalendarEventArgs cp;
-            cp = TreeList.FindArgs(args.Args.UID);
+            NewCalendarEventArgs cp = TreeList.FindArgs(args.Args.UID);
             foreach (ItemRelation relation in args.CalendarLong.ItemRelations)
             {
                 if (_msgInfo.Entities[0].Id == relation.LeftId &&

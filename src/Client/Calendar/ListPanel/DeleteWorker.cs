@@ -63,7 +63,7 @@ namespace PELDEBEX.Client.Calendar.ListPanel
 
                 Access.Proxy.ServerProvider.Server.CalendarDB.Delete(args.Calendar.Id);
                 IModule currentView = ModuleInfoCollection.InstanceOf()[ModuleName.TODOLIST_MODULE_NAME].PrimaryModule;
-                Guid currentUser = ((ParameterEventArgs<Guid>)(object)currentView.PerformAction(ModuleAction.WORKSPACE_GET_CURRENT_USER, this, null)).Value;
+                Guid currentUser = ((ParameterEventArgs<Guid>)currentView.PerformAction(ModuleAction.WORKSPACE_GET_CURRENT_USER, this, null)).Value;
                 if (currentUser == Global.Global.LoginUserId)
                 {
                     currentView.PerformAction(ModuleAction.WORKSPACE_CALENDAR_DELETED, this, new ParameterEventArgs<Guid>(args.Calendar.Id));

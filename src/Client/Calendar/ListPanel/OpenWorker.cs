@@ -26,9 +26,7 @@ namespace PELDEBEX.Client.Calendar.ListPanel
 			}
 			try
 			{
-				string path = m_transferer.Read(args.ItemId, true).TempLoc;
-
-				return path;
+				return m_transferer.Read(args.ItemId, true).TempLoc;
 			}
 			finally
 			{
