@@ -50,8 +50,8 @@ namespace PELDEBEX.Client.Calendar.ListPanel {
            }
        }
 
-        void DownloadWorker_OnProgress(object o, FileTransferEventArgs t) {
-            base.OnWorkerProgress(t.BytesTransferred, t.BytesTotal, t.Message);
+        void DownloadWorker_OnProgress(object sender, FileTransferEventArgs e) {
+            base.OnWorkerProgress(e.BytesTransferred, e.BytesTotal, e.Message);
         }
 
         protected override void CancelDownload() {

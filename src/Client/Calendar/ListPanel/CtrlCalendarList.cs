@@ -180,7 +180,7 @@ namespace PELDEBEX.Client.Calendar.ListPanel
             LanguageService.LanguageChanged += Language_Changed;
         }
 
-        private void CtrlCalendarList_SizeChanged(object o, EventArgs t)
+        private void CtrlCalendarList_SizeChanged(object sender, EventArgs e)
         {
             if (Global.Global.FrmMain?.WindowState != FormWindowState.Minimized &&
                 BarToggleViewPreview.Down)
@@ -191,7 +191,7 @@ namespace PELDEBEX.Client.Calendar.ListPanel
                 }
             }
         }
-        private void BarToggleViewPreview_DownChanged(object o, ItemClickEventArgs t)
+        private void BarToggleViewPreview_DownChanged(object sender, ItemClickEventArgs e)
         {
             if (_isBarToggleViewPreviewChanging) return;
             _isBarToggleViewPreviewChanging = true;
@@ -233,7 +233,7 @@ namespace PELDEBEX.Client.Calendar.ListPanel
             }
         }
 
-        private void FocusedArgChanged(object o, FocusedNodeChangedEventArgs t)
+        private void FocusedArgChanged(object sender, FocusedNodeChangedEventArgs e)
         {
             NewCalendarEventArgs focusedArgs = TreeList.FocusedArgs;
             if (focusedArgs == null)
@@ -365,28 +365,28 @@ namespace PELDEBEX.Client.Calendar.ListPanel
         {
         }
 
-        public bool GetDataRow(NewCalendarEventArgs log, DataRow row)
+        public bool GetDataRow(NewCalendarEventArgs args, DataRow row)
         {
-            row[ItemListCalendar.ColumnUID] = log.UID;
-            row[ItemListCalendar.ColumnParent] = log.ParentID;
-            row[ItemListCalendar.ColumnImage] = log.ImageIndex;
+            row[ItemListCalendar.ColumnUID] = args.UID;
+            row[ItemListCalendar.ColumnParent] = args.ParentID;
+            row[ItemListCalendar.ColumnImage] = args.ImageIndex;
             int imgIndex;
-            if (log.Calendar.CalendarType == CalendarType.Meeting)
+            if (args.Calendar.CalendarType == CalendarType.Meeting)
             {
-                imgIndex = log.CommentId != Guid.Empty ? _iconMeetingCommentList : _iconMeetingList;
+                imgIndex = args.CommentId != Guid.Empty ? _iconMeetingCommentList : _iconMeetingList;
             }
             else
             {
-                imgIndex = log.CommentId != Guid.Empty ? _iconCalendarCommentList : _iconAppointmentList;
+                imgIndex = args.CommentId != Guid.Empty ? _iconCalendarCommentList : _iconAppointmentList;
             }
 
             row[ItemListCalendar.ColumnIcon] = ControlIconList.ImageList.Images[imgIndex];
-            row[ItemListCalendar.ColumnSubject] = log.Calendar.Subject;
-            row[ItemListCalendar.ColumnTimeStart] = log.Calendar.StartTime.ToLocalTime();
-            row[ItemListCalendar.ColumnTimeEnd] = log.Calendar.EndTime.ToLocalTime();
-            row[ItemListCalendar.ColumnLocation] = log.Calendar.Location;
+            row[ItemListCalendar.ColumnSubject] = args.Calendar.Subject;
+            row[ItemListCalendar.ColumnTimeStart] = args.Calendar.StartTime.ToLocalTime();
+            row[ItemListCalendar.ColumnTimeEnd] = args.Calendar.EndTime.ToLocalTime();
+            row[ItemListCalendar.ColumnLocation] = args.Calendar.Location;
 
-            row[ItemListCalendar.ColumnVisualLabel] = GetVisualLabel(log.Calendar.VisualLabelId);
+            row[ItemListCalendar.ColumnVisualLabel] = GetVisualLabel(args.Calendar.VisualLabelId);
 
             return true;
         }
@@ -1034,15 +1034,15 @@ namespace PELDEBEX.Client.Calendar.ListPanel
                 Config.ItemName.AppointmentPlural?.ToLower(), GetDropEffect, DoDropAction);
         }
 
-        private static DragDropEffects GetDropEffect(object o, IDragParam t)
+        private static DragDropEffects GetDropEffect(object data, IDragParam param)
         {
             return DragDropEffects.Move | DragDropEffects.Link;
         }
 
-        private void DoDropAction(object o, IDragParam t)
+        private void DoDropAction(object data, IDragParam param)
         {
-            DragItem<NewCalendarEventArgs> drag = o as DragItem<NewCalendarEventArgs>;
-            IList<NewCalendarEventArgs> il = (drag != null ? drag.ListViews : null) ?? (o as IList<NewCalendarEventArgs>);
+            DragItem<NewCalendarEventArgs> drag = data as DragItem<NewCalendarEventArgs>;
+            IList<NewCalendarEventArgs> il = (drag != null ? drag.ListViews : null) ?? (data as IList<NewCalendarEventArgs>);
             if (il is null)
             {
                 return;
@@ -1055,7 +1055,7 @@ namespace PELDEBEX.Client.Calendar.ListPanel
 
             if (drag != null && drag.DragDropAction == DragDropAction.Move)
             {
-                CopyItemParam copyParam = t as CopyItemParam;
+                CopyItemParam copyParam = param as CopyItemParam;
                 IEntityItem destEntity, parent;
                 if (copyParam == null)
                 {
@@ -1125,7 +1125,7 @@ namespace PELDEBEX.Client.Calendar.ListPanel
             }
         }
 
-        private void OnTimer(object o, EventArgs t)
+        private void OnTimer(object sender, EventArgs e)
         {
             _previewTimer.Enabled = false;
             DateTime now = DateTime.Now;
@@ -1182,12 +1182,12 @@ namespace PELDEBEX.Client.Calendar.ListPanel
             TreeList.Focus();
         }
 
-        private void TreeList_SelectionChanged(object o, EventArgs t)
+        private void TreeList_SelectionChanged(object sender, EventArgs e)
         {
             UpdateUI();
         }
 
-        private void ci_KeyOpen(object o, IList<NewCalendarEventArgs> t, KeyEventArgs u)
+        private void ci_KeyOpen(object sender, IList<NewCalendarEventArgs> args, KeyEventArgs e)
         {
             Cursor current = Cursor.Current;
             Cursor.Current = Cursors.WaitCursor;
@@ -1204,7 +1204,7 @@ namespace PELDEBEX.Client.Calendar.ListPanel
             }
         }
 
-        private void ci_KeyDelete(object o, IList<NewCalendarEventArgs> t, KeyEventArgs u)
+        private void ci_KeyDelete(object sender, IList<NewCalendarEventArgs> args, KeyEventArgs e)
         {
             if (!Access.Cache.Shared.PermissionDB.IsAuthorized(
                     TreeList.SelectionArgs.ToArray(), AccessRight.Delete))
@@ -1245,33 +1245,33 @@ namespace PELDEBEX.Client.Calendar.ListPanel
 
         #region Event handler for the tool bar/popup menu
 
-        private void BarDoAction_ItemClick(object o, ItemClickEventArgs t)
+        private void BarDoAction_ItemClick(object sender, ItemClickEventArgs e)
         {
             Cursor current = Cursor.Current;
             Cursor.Current = Cursors.WaitCursor;
             try
             {
-                if (t.Item == BarOpen)
+                if (e.Item == BarOpen)
                 {
                     OpenWideMode();
                 }
-                else if (t.Item == BarDelete)
+                else if (e.Item == BarDelete)
                 {
                     Delete();
                 }
-                else if (t.Item == BarCopy)
+                else if (e.Item == BarCopy)
                 {
                     Copy();
                 }
-                else if (t.Item == BarCut)
+                else if (e.Item == BarCut)
                 {
                     Cut();
                 }
-                else if (t.Item == BarPaste)
+                else if (e.Item == BarPaste)
                 {
                     Paste();
                 }
-                else if (t.Item == barChangeView)
+                else if (e.Item == barChangeView)
                 {
                     ChangeReadState();
                 }
@@ -1314,26 +1314,26 @@ namespace PELDEBEX.Client.Calendar.ListPanel
 
         #endregion
 
-        private void ci_DragOver(object o, DragEventArgs t)
+        private void ci_DragOver(object sender, DragEventArgs e)
         {
             if (!Access.Cache.Shared.PermissionDB.IsAuthorized(
                     new OwnerItem(ItemType.Calendar, Global.Global.LoginUserId),
                     AccessRight.Save))
             {
-                t.Effect = DragDropEffects.None;
+                e.Effect = DragDropEffects.None;
             }
             else
             {
-                t.Effect = PELDEBEX.Client.DragDrop.Facade.GetDropEffect(this, t, null);
+                e.Effect = PELDEBEX.Client.DragDrop.Facade.GetDropEffect(this, e, null);
             }
         }
 
-        private void ci_DragDrop(object o, DragEventArgs t)
+        private void ci_DragDrop(object sender, DragEventArgs e)
         {
-            PELDEBEX.Client.DragDrop.Facade.DoDropAction(this, t, null);
+            PELDEBEX.Client.DragDrop.Facade.DoDropAction(this, e, null);
         }
 
-        private void ci_DragLeave(object o, EventArgs t)
+        private void ci_DragLeave(object sender, EventArgs e)
         {
         }
 
@@ -1381,7 +1381,7 @@ namespace PELDEBEX.Client.Calendar.ListPanel
                 : (DateTime) SqlDateTime.MaxValue;
         }
 
-        private void Language_Changed(object o, string t)
+        private void Language_Changed(object sender, string language)
         {
             if (InvokeRequired)
             {

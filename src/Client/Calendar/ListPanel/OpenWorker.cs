@@ -37,7 +37,7 @@ namespace PELDEBEX.Client.Calendar.ListPanel
 			}
 		}
 
-		private void transferer_OnProgress(object o, ServerCluster.Common.FileTransferEventArgs e)
+		private void transferer_OnProgress(object sender, ServerCluster.Common.FileTransferEventArgs e)
 		{
 			base.OnWorkerProgress(e.BytesTransferred, e.BytesTotal, e.Message);
 		}

@@ -47,8 +47,8 @@ namespace PELDEBEX.Client.Calendar.ListPanel {
            m_itemDB.CancelFileUpload();
         }
 
-        void m_itemDB_OnProgress(object o, FileTransferEventArgs t) {
-            base.OnWorkerProgress(t.BytesTransferred, t.BytesTotal, t.Message);
+        void m_itemDB_OnProgress(object sender, FileTransferEventArgs e) {
+            base.OnWorkerProgress(e.BytesTransferred, e.BytesTotal, e.Message);
         }
     }
 }
