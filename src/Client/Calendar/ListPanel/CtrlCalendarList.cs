@@ -150,12 +150,12 @@ namespace PELDEBEX.Client.Calendar.ListPanel
         {
             TreeList.AsyncSelectionChanged += TreeList_SelectionChanged;
             TreeList.CustomDrawColumnHeader += TreeList_CustomDrawColumnHeader;
-            TreeList.KeyOpen += ci_KeyOpen;
-            TreeList.KeyDelete += ci_KeyDelete;
+            TreeList.KeyOpen += TreeList_KeyOpen;
+            TreeList.KeyDelete += TreeList_KeyDelete;
 
-            TreeList.DragDrop += ci_DragDrop;
-            TreeList.DragOver += ci_DragOver;
-            TreeList.DragLeave += ci_DragLeave;
+            TreeList.DragDrop += TreeList_DragDrop;
+            TreeList.DragOver += TreeList_DragOver;
+            TreeList.DragLeave += TreeList_DragLeave;
 
             TreeList.AsyncFocusedNodeChanged += FocusedArgChanged;
 
@@ -1187,7 +1187,7 @@ namespace PELDEBEX.Client.Calendar.ListPanel
             UpdateUI();
         }
 
-        private void ci_KeyOpen(object sender, IList<NewCalendarEventArgs> args, KeyEventArgs e)
+        private void TreeList_KeyOpen(object sender, IList<NewCalendarEventArgs> args, KeyEventArgs e)
         {
             Cursor current = Cursor.Current;
             Cursor.Current = Cursors.WaitCursor;
@@ -1204,7 +1204,7 @@ namespace PELDEBEX.Client.Calendar.ListPanel
             }
         }
 
-        private void ci_KeyDelete(object sender, IList<NewCalendarEventArgs> args, KeyEventArgs e)
+        private void TreeList_KeyDelete(object sender, IList<NewCalendarEventArgs> args, KeyEventArgs e)
         {
             if (!Access.Cache.Shared.PermissionDB.IsAuthorized(
                     TreeList.SelectionArgs.ToArray(), AccessRight.Delete))
@@ -1314,7 +1314,7 @@ namespace PELDEBEX.Client.Calendar.ListPanel
 
         #endregion
 
-        private void ci_DragOver(object sender, DragEventArgs e)
+        private void TreeList_DragOver(object sender, DragEventArgs e)
         {
             if (!Access.Cache.Shared.PermissionDB.IsAuthorized(
                     new OwnerItem(ItemType.Calendar, Global.Global.LoginUserId),
@@ -1328,12 +1328,12 @@ namespace PELDEBEX.Client.Calendar.ListPanel
             }
         }
 
-        private void ci_DragDrop(object sender, DragEventArgs e)
+        private void TreeList_DragDrop(object sender, DragEventArgs e)
         {
             PELDEBEX.Client.DragDrop.Facade.DoDropAction(this, e, null);
         }
 
-        private void ci_DragLeave(object sender, EventArgs e)
+        private void TreeList_DragLeave(object sender, EventArgs e)
         {
         }
 
